@@ -1,0 +1,1 @@
+public enum CarAction { cruising, changingLanes, dead }

@@ -1,0 +1,1 @@
+public enum DODSpawnType { spawnByTime, spawnByDistance }

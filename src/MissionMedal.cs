@@ -1,0 +1,1 @@
+public enum MissionMedal { None, Bronze, Silver, Gold }

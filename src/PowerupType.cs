@@ -1,0 +1,1 @@
+public enum PowerupType { StartWithBoosts, HalfDamage, DoubleGasTank, CrazyPhysics, Invincibility, DoubleBonusGold }

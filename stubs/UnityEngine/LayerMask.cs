@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: LayerMask, a bit per layer (1 << layer).
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		public int value;
+
+		public static implicit operator int(LayerMask m) { return m.value; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+	}
+}

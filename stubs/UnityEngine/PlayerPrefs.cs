@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine: PlayerPrefs, kept in memory (cleared by Host.Reset).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		static T Get<T>(string key, T defaultValue) { return values.TryGetValue(key, out object v) && v is T t ? t : defaultValue; }
+
+		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static void SetInt(string key, int value) { values[key] = value; }
+		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static void SetString(string key, string value) { values[key] = value; }
+	}
+}

@@ -1,0 +1,66 @@
+// Stand-in for the Unity engine: Rigidbody (velocity integration, forces, gravity; no rotation, no solver) and Collision.
+namespace UnityEngine
+{
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1f;
+		public bool useGravity = true;
+		public bool isKinematic;
+		public bool freezeRotation;
+
+		// Force and Acceleration wait for the next step, which applies them over its time.
+		Vector3 pendingAcceleration;
+
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		{
+			float m = mass > 0f ? mass : 1f;
+			switch (mode)
+			{
+				case ForceMode.Force: pendingAcceleration = pendingAcceleration + force / m; break;
+				case ForceMode.Acceleration: pendingAcceleration = pendingAcceleration + force; break;
+				case ForceMode.Impulse: velocity = velocity + force / m; break;
+				case ForceMode.VelocityChange: velocity = velocity + force; break;
+			}
+		}
+
+		// With no rotation the position only matters for where the force comes from, not what it does.
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
+		{
+			AddForce(force, mode);
+		}
+
+		// A push away from the explosion (its centre moved down by upwardsModifier, which lifts the body), falling off linearly to nothing at radius.
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
+		{
+			Vector3 position = transform.position;
+			float distance = Vector3.Distance(position, explosionPosition);
+			if (explosionRadius > 0f && distance > explosionRadius)
+				return;
+			float scale = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
+			Vector3 direction = (position - (explosionPosition - Vector3.up * upwardsModifier)).normalized;
+			AddForce(direction * (explosionForce * scale), mode);
+		}
+
+		internal void Step(float dt)
+		{
+			if (isKinematic)
+			{
+				pendingAcceleration = Vector3.zero;
+				return;
+			}
+			Vector3 acceleration = pendingAcceleration + (useGravity ? Physics.gravity : Vector3.zero);
+			pendingAcceleration = Vector3.zero;
+			velocity = velocity + acceleration * dt;
+			transform.position = transform.position + velocity * dt;
+		}
+	}
+
+	// What OnCollisionEnter receives (nothing raises it here: there is no solver).
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+	}
+}
