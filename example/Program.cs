@@ -77,15 +77,24 @@ public static class Program
 		menu = UnityEngine.Object.FindObjectOfType(typeof(MenuController)) as MenuController;
 		Console.WriteLine("Back at the menu: gold " + menu.playerGoldText.Text);
 
+		// The scores sent at game over go over the network: frames go on in real time until they are taken.
+		for (int i = 0; i < 1000 && PlayerPrefs.GetString("GA_ScoreQueue", "") != ""; i++)
+		{
+			Host.Frame();
+			System.Threading.Thread.Sleep(5);
+		}
 		List<GA_Score> top = null;
 		List<string> errors = null;
 		bool answered = false;
 		GameAnywhere.RequestTopScores(Scenes.Classic, delegate(List<GA_Score> scores, List<string> errorList) { top = scores; errors = errorList; answered = true; });
-		for (int i = 0; i < 600 && !answered; i++)
+		for (int i = 0; i < 1000 && !answered; i++)
+		{
 			Host.Frame();
+			System.Threading.Thread.Sleep(5);
+		}
 		if (top != null)
 			foreach (GA_Score score in top)
-				Console.WriteLine("Top: " + score.rank + ". " + score.name + " " + score.score);
+				Console.WriteLine("Top: " + score.rank + ". " + score.name + " " + (score.score / 100f).ToString("F2") + " mi");
 		if (errors != null)
 			Console.WriteLine("Leaderboard errors: " + string.Join("; ", errors));
 		server.Stop();

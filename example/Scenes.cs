@@ -19,7 +19,7 @@ public static class Scenes
 		Host.AddLevel("DOD3_Game", BuildGame);
 
 		Car("Cars/010.Buckley", 0, "Buckley", 0, false);
-		Car("Cars/020.Roadster", 1, "Roadster", 500, false);
+		Car("Cars/020.Roadster", 1, "Roadster", 500, false).ForSaleInSwapMob = true;
 		Mission("Missions/010.Classic", 0, "Classic", MissionDefinition.MissionScoreType.Distance, 0.3f, 0.6f, 1f, "F2", "mi", Classic);
 		Mission("Missions/020.Demolition", 1, "Demolition", MissionDefinition.MissionScoreType.Kills, 3, 6, 10, "F0", "cars", Demolition).carsExplodeOnContact = true;
 		TrafficPrefab();
@@ -453,6 +453,7 @@ public static class Scenes
 		game.pausePopup = Popup<Popup1ButtonController>("PausePopup", guiCamera);
 		game.pausePopup.okDelegate = gameObject;
 		game.pausePopup.methodToCall = "UnpauseGame";
+		game.pausePopup.closeOnOkPressed = false;
 		game.gameMusic = Obj<AudioSource>("Music");
 		game.gasStationObject = gasStation;
 		game.roadChunkMover = Obj<ChunkMover>("ChunkMover");

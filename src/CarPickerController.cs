@@ -50,13 +50,15 @@ public class CarPickerController : MonoBehaviour
 		selectedCarStats = carItem.car;
 	}
 	
-	// Purchased is set on the car prefab's stats, which the menu reads.
+	// Purchased is set on the car prefab's stats, which the menu reads; a held app key keeps its
+	// car open.
 	public void CheckCarLocks()
 	{
 		foreach(CarItemController carItem in carItems)
 		{
 			SetPurchased(carItem, DriveOrDie.GetCarUnlocked(carItem.car.id));
 		}
+		CheckAppKeyLocks();
 	}
 	
 	public void CheckAppKeyLocks()

@@ -200,6 +200,8 @@ public class DODGameController : MonoBehaviour
 
 		private void Start()
 		{
+				// A crash leaves time slowed to 0.2; play again must not start the new run slowed.
+				Time.timeScale = 1f;
 				base.StartCoroutine(this.LoadGame());
 				return;
 		}

@@ -174,6 +174,9 @@ public class LeaderboardController : MonoBehaviour
 	
 	void NameChanged()
 	{
+		// OK after a failure only closes the popup (closeOnOkPressed is set only then).
+		if(nameChangePopup.closeOnOkPressed)
+			return;
 		nameChangePopup.HideAllButtons();
 		nameChangePopup.HideTextbox();
 		nameChangePopup.messageText.Text = "Changing Name...";

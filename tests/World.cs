@@ -32,6 +32,7 @@ public abstract class World
 		AppKeyManager.supported = false;
 		AppKeyManager.heldKeys.Clear();
 		GameCenterBinding.authenticated = false;
+		AdMobAndroid.bannerShowing = false;
 		GameAnywhere.serverURL = ServerUrl;
 	}
 

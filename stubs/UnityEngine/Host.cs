@@ -148,6 +148,10 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// Scene objects go as a level load takes them (OnDisable, OnDestroy); assets are dropped.
+			foreach (GameObject go in objects.ToArray())
+				if (!go.isAsset && go.transform.parent == null)
+					DestroyNow(go);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
