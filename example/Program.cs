@@ -62,6 +62,15 @@ public static class Program
 			Host.SetAcceleration(new Vector3(Mathf.Sin(seconds * 0.7f) * 0.5f, 0, 0));
 			Host.Frame();
 			seconds += 1 / 60f;
+			if (seconds >= 10 && seconds < 10 + 1 / 60f)
+			{
+				// The pause key: time nearly stops until the pause popup's OK.
+				Host.PressKey("p");
+				Host.Run(1f);
+				Console.WriteLine("Paused at " + player.transform.position.z.ToString("F0") + " m: time scale " + Time.timeScale);
+				game.pausePopup.OkButtonPressed();
+				Console.WriteLine("Unpaused: time scale " + Time.timeScale);
+			}
 		}
 		// A quiet wreck reaches game over a second later.
 		Host.Run(2f);

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;   // half the view height in world units
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 
 		// The first live, enabled camera tagged MainCamera.
 		public static Camera main

@@ -60,7 +60,5 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
 }
