@@ -13,10 +13,7 @@ public static class Program
 	{
 		string url = args.Length > 0 ? args[0] : GameAnywhere.serverURL;
 		GameAnywhere.serverURL = url;
-		GameAnywhereServer server = new GameAnywhereServer(url,
-			new GameAnywhereServer.Board(Scenes.Classic, 1, "Classic", "mile", "miles", "F", 2),
-			new GameAnywhereServer.Board(Scenes.Demolition, 2, "Demolition", "car", "cars", "F", 0),
-			new GameAnywhereServer.Board("DOD3_MoneyEarned", 3, "Money Earned", "gold", "gold", "F", 0));
+		GameAnywhereServer server = Scenes.ScoreServer(url);
 		server.Start();
 		UnityEngine.Random.seed = 42;
 		Scenes.Register();

@@ -33,6 +33,17 @@ public static class Scenes
 		Asset("Others/-QF_GlobalSound2", sounds.gameObject);
 	}
 
+	/// <summary>
+	/// The score server's boards: the missions' and the money earned, which AddPlayerMoney reports to.
+	/// </summary>
+	public static GameAnywhereServer ScoreServer(string url)
+	{
+		return new GameAnywhereServer(url,
+			new GameAnywhereServer.Board(Classic, 1, "Classic", "mile", "miles", "F", 2),
+			new GameAnywhereServer.Board(Demolition, 2, "Demolition", "car", "cars", "F", 0),
+			new GameAnywhereServer.Board("DOD3_MoneyEarned", 3, "Money Earned", "gold", "gold", "F", 0));
+	}
+
 	public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
 	{
 		GameObject go = new GameObject(name);

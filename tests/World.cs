@@ -45,10 +45,7 @@ public abstract class World
 	{
 		if (server != null)
 			return;
-		server = new GameAnywhereServer(ServerUrl,
-			new GameAnywhereServer.Board(Scenes.Classic, 1, "Classic", "mile", "miles", "F", 2),
-			new GameAnywhereServer.Board(Scenes.Demolition, 2, "Demolition", "car", "cars", "F", 0),
-			new GameAnywhereServer.Board("DOD3_MoneyEarned", 3, "Money Earned", "gold", "gold", "F", 0));
+		server = Scenes.ScoreServer(ServerUrl);
 		server.Start();
 	}
 
