@@ -293,14 +293,19 @@ namespace UnityEngine
 			else if (was && !now)
 			{
 				List<GameObject> list = Subtree(go);
-				foreach (GameObject g in list)
-					foreach (Component c in g.components.ToArray())
-						if (c is Behaviour b)
-							Disable(b);
+				DisableAll(list);
 				foreach (Coroutine c in coroutines)
 					if (list.Contains(c.owner.gameObject))
 						c.done = true;
 			}
+		}
+
+		static void DisableAll(List<GameObject> list)
+		{
+			foreach (GameObject g in list)
+				foreach (Component c in g.components.ToArray())
+					if (c is Behaviour b)
+						Disable(b);
 		}
 
 		internal static void Disable(Behaviour b)
@@ -319,10 +324,7 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				List<GameObject> list = All(go);
-				foreach (GameObject g in list)
-					foreach (Component c in g.components.ToArray())
-						if (c is Behaviour b)
-							Disable(b);
+				DisableAll(list);
 				foreach (GameObject g in list)
 					foreach (Component c in g.components.ToArray())
 						if (c is MonoBehaviour m && m.awoken)
