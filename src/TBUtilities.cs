@@ -10,7 +10,7 @@ public static class TBUtilities
 	/// <summary>
 	/// The first integer written in the text from startIndex on: characters before its first digit are
 	/// skipped, a '-' right before that digit makes it negative. "F2" from index 1 gives 2, "12" gives 12,
-	/// "abc" or an index past the end gives 0. Values beyond the int range are clamped.
+	/// "abc" or an index past the end gives 0.
 	/// </summary>
 	public static int IntFromString(string text, int startIndex)
 	{
@@ -23,8 +23,8 @@ public static class TBUtilities
 			i++;
 		
 		bool negative = i > start && text[i - 1] == '-';
-		long value = 0;
-		while(i < text.Length && IsDigit(text[i]) && value <= int.MaxValue)
+		int value = 0;
+		while(i < text.Length && IsDigit(text[i]))
 		{
 			value = value * 10 + (text[i] - '0');
 			i++;
@@ -32,11 +32,7 @@ public static class TBUtilities
 		
 		if(negative)
 			value = -value;
-		if(value > int.MaxValue)
-			return int.MaxValue;
-		if(value < int.MinValue)
-			return int.MinValue;
-		return (int)value;
+		return value;
 	}
 	
 	static bool IsDigit(char c)

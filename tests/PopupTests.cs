@@ -28,7 +28,7 @@ public class PopupTests : World
 		popup.cancelMethodToCall = "Cancel";
 		Host.Frame();
 
-		popup.Open("Tweet it", "Drive or Die");
+		popup.Open("Tweet it", "What a drive");
 		Assert.Equal(1, Popup1ButtonController.openPopupCount);
 		Assert.Equal("Tweet it", popup.messageText.Text);
 		Assert.Equal("(128)", popup.charsLeftText.Text);

@@ -49,7 +49,7 @@ public class GameAnywhereServer
 		public int userValue;
 	}
 
-	public const string DefaultName = "Anonymous";
+	const string DefaultName = "Anonymous";
 
 	readonly HttpListener listener = new HttpListener();
 	readonly List<Board> boards = new List<Board>();

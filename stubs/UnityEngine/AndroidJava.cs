@@ -33,12 +33,10 @@ namespace UnityEngine
 			Debug.Log("AndroidJava: " + className + "." + methodName + "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ")");
 		}
 
-		// An object result stands for what the member returned; anything else is its default.
+		// An object result stands for what the member returned.
 		T Result<T>(string member)
 		{
-			if (typeof(T) == typeof(AndroidJavaObject))
-				return (T)(object)new AndroidJavaObject(className + "." + member);
-			return default(T);
+			return (T)(object)new AndroidJavaObject(className + "." + member);
 		}
 	}
 

@@ -13,13 +13,12 @@ namespace UnityEngine
 		public float time;
 		public float pitch = 1f;
 		public float volume = 1f;
-		public bool loop;
 
 		bool played;
 		float playedAt;
 		float oneShotEnds = float.NegativeInfinity;
 
-		// The clip plays from `time` until its end at the current pitch, or for ever when looping.
+		// The clip plays from `time` until its end at the current pitch (for ever at pitch 0).
 		public bool isPlaying
 		{
 			get
@@ -28,7 +27,7 @@ namespace UnityEngine
 					return true;
 				if (!played || clip == null)
 					return false;
-				if (loop || pitch == 0f)
+				if (pitch == 0f)
 					return true;
 				return Time.time - playedAt < (clip.length - time) / System.Math.Abs(pitch);
 			}

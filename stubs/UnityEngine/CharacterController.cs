@@ -8,16 +8,13 @@ namespace UnityEngine
 	public class ControllerColliderHit
 	{
 		public Collider collider;
-		public CharacterController controller;
-		public Vector3 point, normal, moveDirection;
-		public float moveLength;
+		public Vector3 moveDirection;
 	}
 
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f;
 		public float height = 2f;
-		public Vector3 center = Vector3.zero;
 
 		Vector3 lastVelocity;
 		public Vector3 velocity { get { return lastVelocity; } }
@@ -27,7 +24,7 @@ namespace UnityEngine
 
 		internal override void GetBox(out Vector3 min, out Vector3 max)
 		{
-			Box(center, new Vector3(2f * radius, height, 2f * radius), out min, out max);
+			Box(Vector3.zero, new Vector3(2f * radius, height, 2f * radius), out min, out max);
 		}
 
 		// Horizontal speed in units per second; there is no ground response, so no gravity is added.
@@ -45,7 +42,6 @@ namespace UnityEngine
 
 			Vector3 min, max;
 			GetBox(out min, out max);
-			Vector3 mid = (min + max) * 0.5f;
 			HashSet<Collider> before = inside.GetValue(this, k => new HashSet<Collider>());
 			HashSet<Collider> now = new HashSet<Collider>();
 			foreach (Collider other in Physics.Colliders(Physics.AllLayers))
@@ -64,7 +60,7 @@ namespace UnityEngine
 					other.gameObject.SendMessage(message, this, SendMessageOptions.DontRequireReceiver);
 				}
 				else
-					gameObject.SendMessage("OnControllerColliderHit", Hit(other, mid, omin, omax, motion), SendMessageOptions.DontRequireReceiver);
+					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = other, moveDirection = motion.normalized }, SendMessageOptions.DontRequireReceiver);
 			}
 			foreach (Collider other in before.Where(c => c != null && !now.Contains(c)))
 			{
@@ -72,28 +68,6 @@ namespace UnityEngine
 				other.gameObject.SendMessage("OnTriggerExit", this, SendMessageOptions.DontRequireReceiver);
 			}
 			inside.AddOrUpdate(this, now);
-		}
-
-		// The contact: the point of the other box nearest this one's middle, the normal along the axis of least overlap, facing this controller.
-		ControllerColliderHit Hit(Collider other, Vector3 mid, Vector3 omin, Vector3 omax, Vector3 motion)
-		{
-			float[] p = new float[3], n = new float[3];
-			int axis = 0;
-			float least = float.PositiveInfinity;
-			for (int i = 0; i < 3; i++)
-			{
-				float m = Physics.Get(mid, i), lo = Physics.Get(omin, i), hi = Physics.Get(omax, i);
-				p[i] = Mathf.Clamp(m, lo, hi);
-				float depth = System.Math.Min(System.Math.Abs(m - lo), System.Math.Abs(hi - m));
-				if (depth < least) { least = depth; axis = i; }
-			}
-			n[axis] = Physics.Get(mid, axis) >= (Physics.Get(omin, axis) + Physics.Get(omax, axis)) * 0.5f ? 1f : -1f;
-			return new ControllerColliderHit
-			{
-				collider = other, controller = this,
-				point = new Vector3(p[0], p[1], p[2]), normal = new Vector3(n[0], n[1], n[2]),
-				moveDirection = motion.normalized, moveLength = motion.magnitude,
-			};
 		}
 	}
 }

@@ -5,18 +5,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
 
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
-		public float distance;
 		public Collider collider;
 		// Where the ray met the face it hit, 0..1 across that face of the box.
 		public Vector2 lightmapCoord;
 
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
@@ -67,15 +65,17 @@ namespace UnityEngine
 			if (dir == Vector3.zero)
 				return false;
 			bool found = false;
+			float nearest = 0f;
 			foreach (Collider c in Colliders(layerMask))
 			{
 				Vector3 min, max;
 				c.GetBox(out min, out max);
 				float t;
 				int axis;
-				if (!Slab(origin, dir, min, max, out t, out axis) || t > distance || (found && t >= hitInfo.distance))
+				if (!Slab(origin, dir, min, max, out t, out axis) || t > distance || (found && t >= nearest))
 					continue;
 				found = true;
+				nearest = t;
 				Vector3 p = origin + dir * t;
 				float[] n = new float[3];
 				n[axis] = Get(dir, axis) > 0f ? -1f : 1f;
@@ -83,7 +83,7 @@ namespace UnityEngine
 				int u = axis == 0 ? 2 : 0, v = axis == 1 ? 2 : 1;
 				hitInfo = new RaycastHit
 				{
-					point = p, distance = t, collider = c,
+					point = p, collider = c,
 					normal = new Vector3(n[0], n[1], n[2]),
 					lightmapCoord = new Vector2(Fraction(p, min, max, u), Fraction(p, min, max, v)),
 				};

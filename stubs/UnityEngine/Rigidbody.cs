@@ -4,24 +4,18 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f;
 		public bool useGravity = true;
-		public bool isKinematic;
 		public bool freezeRotation;
 
-		// Force and Acceleration wait for the next step, which applies them over its time.
+		// A Force waits for the next step, which applies it over its time; an Impulse changes the velocity at once (mass 1).
 		Vector3 pendingAcceleration;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingAcceleration = pendingAcceleration + force / m; break;
-				case ForceMode.Acceleration: pendingAcceleration = pendingAcceleration + force; break;
-				case ForceMode.Impulse: velocity = velocity + force / m; break;
-				case ForceMode.VelocityChange: velocity = velocity + force; break;
-			}
+			if (mode == ForceMode.Impulse)
+				velocity = velocity + force;
+			else
+				pendingAcceleration = pendingAcceleration + force;
 		}
 
 		// With no rotation the position only matters for where the force comes from, not what it does.
@@ -44,11 +38,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic)
-			{
-				pendingAcceleration = Vector3.zero;
-				return;
-			}
 			Vector3 acceleration = pendingAcceleration + (useGravity ? Physics.gravity : Vector3.zero);
 			pendingAcceleration = Vector3.zero;
 			velocity = velocity + acceleration * dt;
