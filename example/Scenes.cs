@@ -325,6 +325,7 @@ public static class Scenes
 		mission.lockTextMission = Text("LockText", item.transform);
 		mission.missionIconRoot = Obj("Icon", item.transform);
 		mission.lockIcon = Animated("Lock", item.transform);
+		mission.lockIcon.animation["Shake"].length = 0.5f;
 		mission.medalGold = Obj("Gold", item.transform);
 		mission.medalSilver = Obj("Silver", item.transform);
 		mission.medalBronze = Obj("Bronze", item.transform);
@@ -360,6 +361,7 @@ public static class Scenes
 		GameObject buttons = Obj("Buttons", board.transform);
 		board.myScoreButton = Obj<UIRadioBtn>("MyScore", buttons.transform);
 		board.topTenButton = Obj<UIRadioBtn>("TopTen", buttons.transform);
+		board.myScoreButton.Value = true;
 		board.loadingText = Text("Loading", board.transform);
 		board.scorePrefab = ScoreItem("ScoreItem", false);
 		board.ownScorePrefab = ScoreItem("OwnScoreItem", true);

@@ -122,9 +122,8 @@ public class AIPassiveNoC : MonoBehaviour {
 		float curSpeed = Vector3.Dot(forward, direction.normalized);
 		curSpeed = Mathf.Clamp01(curSpeed);
 		
-		direction = forward * speed * curSpeed;
-		// Displacement is applied per frame, not per second, and ignores collisions: speed 3 moves
-		// 3 units every frame.
+		direction = forward * speed * curSpeed * Time.deltaTime;
+		// Displacement ignores collisions: speed 3 moves 3 units a second.
 		transform.position += direction;
 		SendMessage("SetSpeed", speed * curSpeed, SendMessageOptions.DontRequireReceiver);
 	}

@@ -85,8 +85,7 @@ public class BonusPopup : MonoBehaviour {
 		GUIUtility.ScaleAroundPivot(new Vector2(textScale*platformScale.x,textScale*platformScale.y),new Vector2(screenPoint.x, screenPoint.y - height - guiStyle.fixedHeight / 2));
 		
 		Color newColor = GUI.color;
-		// Text is always drawn fully opaque; alpha only drives the dependents.
-		newColor.a = 1;
+		newColor.a = alpha;
 		GUI.color = newColor;
 		GUIUtilities.DrawShadowLabel( new Rect(screenPoint.x - guiStyle.fixedWidth / 2, screenPoint.y - height - guiStyle.fixedHeight / 2, 0, 0), text, guiStyle );
 		

@@ -216,12 +216,12 @@ public class DODGameController : MonoBehaviour
 
 		public void PauseGame()
 		{
-				this.pausePopup.Open();
 				Screen.sleepTimeout = -2;
-				// Only saves the scale when not already paused, so a second pause does not
-				// overwrite the real value with 0.01.
+				// Only opens the popup and saves the scale when not already paused, so a second
+				// pause neither opens the popup twice nor overwrites the real value with 0.01.
 				if (Time.timeScale > 0.01f)
 				{
+						this.pausePopup.Open();
 						this.pauseOldTimescale = Time.timeScale;
 						// Near zero rather than zero, so time-driven logic still advances very
 						// slowly while paused.

@@ -288,12 +288,12 @@ public class PlayerCarControllerC : MonoBehaviour
         yInput = 1.0f;
 
         // Score comes only in steps of more than 2 units; the remainder carries over because
-        // lastScoredZ moves only when points are given.
+        // lastScoredZ moves on only by the units scored.
         int calculatedScore = (int)(myTransform.position.z - lastScoredZ);
         if(calculatedScore > 2)
         {
             GlobalScore.AddPoints(calculatedScore * 3);
-            lastScoredZ = myTransform.position.z;
+            lastScoredZ += calculatedScore;
         }
 
         //Check fuel level

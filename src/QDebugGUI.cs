@@ -29,9 +29,9 @@ public class QDebugGUI : MonoBehaviour {
 			priority = 0;
 		}
 		debugStrings[priority].Add(debugString);
-		// Only column 0 is trimmed to maxLines; it drops the oldest line.
-		if (debugStrings[0].Count > maxLines) {
-			debugStrings[0].RemoveAt(0);
+		// The column is trimmed to maxLines; it drops the oldest line.
+		if (debugStrings[priority].Count > maxLines) {
+			debugStrings[priority].RemoveAt(0);
 		}
 	}
 	

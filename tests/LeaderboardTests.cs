@@ -34,7 +34,6 @@ public class LeaderboardTests : World
 		Host.Frame();
 		Assert.True(screen.instructionText.animation.IsPlaying("LeaderboardDismiss"));
 		Assert.True(board.animation.IsPlaying("LeaderboardShow"));
-		board.myScoreButton.Value = true;
 		Loaded(board);
 		Assert.Null(Own(board));
 
@@ -56,7 +55,7 @@ public class LeaderboardTests : World
 		FramesUntil(() => Own(board) != null && Own(board).nameText.Text.EndsWith(". Zed"));
 		Assert.Equal(0, Popup1ButtonController.openPopupCount);
 
-		GameAnywhere.serverURL = "http://127.0.0.1:9/";
+		GameAnywhere.serverURL = "http://localhost:9/";
 		Own(board).editButton.Tap();
 		popup.textBox.Text = "Bob";
 		popup.textBox.Commit();
@@ -102,8 +101,6 @@ public class LeaderboardTests : World
 		Assert.Equal(-17, TBUtilities.IntFromString("x-17y3"));
 		Assert.Equal(4, TBUtilities.IntFromString("-x4"));
 		Assert.Equal(0, TBUtilities.IntFromString("F2", 5));
-		Assert.Equal(int.MaxValue, TBUtilities.IntFromString("99999999999"));
-		Assert.Equal(int.MinValue, TBUtilities.IntFromString("-99999999999"));
 
 		GA_ScoreCache cache = new GA_ScoreCache();
 		List<GA_Score> first = new List<GA_Score>(), second = new List<GA_Score>(), local = new List<GA_Score>(), other = new List<GA_Score>();

@@ -178,10 +178,9 @@ public class MenuTests : World
 		Assert.True(demolition.IsLocked());
 		Assert.Equal("Classic", demolition.lockTextMission.Text);
 
-		AnimationState shake = demolition.lockIcon.animation["Shake"];
 		menu.missionPicker.ClickItem(demolition.GetComponent<UIListItem>());
 		menu.MissionSelected();
-		Assert.True(shake.enabled);
+		Assert.True(demolition.lockIcon.animation.IsPlaying("Shake"));
 		Assert.Null(DriveOrDie.mission);
 
 		menu.missionPicker.ClickItem(classic.GetComponent<UIListItem>());

@@ -113,9 +113,10 @@ public class RunTests : World
 		p.maxSpeed = p.currentSpeed = 0;
 		Host.Frame();
 		GlobalScore.Score = 0;
+		p.StartDriving();
 		float z = p.transform.position.z;
 		float fuel = p.currentFuel;
-		foreach (float[] c in new[] { new[] { 2.9f, 0 }, new[] { 3.1f, 9 }, new[] { 5.9f, 9 }, new[] { 6.2f, 18 } })
+		foreach (float[] c in new[] { new[] { 2.9f, 0 }, new[] { 3.9f, 9 }, new[] { 5.9f, 9 }, new[] { 6.1f, 18 } })
 		{
 			p.transform.position = new Vector3(2, 0.7f, z + c[0]);
 			Host.Frame(0.25f);
@@ -210,6 +211,7 @@ public class RunTests : World
 		Assert.InRange(p.transform.position.z - z, 0.001f, 0.5f);
 		game.pausePopup.OkButtonPressed();
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, Popup1ButtonController.openPopupCount);
 		Assert.True(game.pausePopup.animation.IsPlaying("DismissPopup"));
 		game.BackToMenu();
 		Host.Frame();

@@ -33,8 +33,11 @@ public class SceneryTests : World
 		AIPassiveC ai = walker.AddComponent<AIPassiveC>();
 		ai.ragdoll = walker.AddComponent<RagdollInstantiator>();
 		ai.ragdoll.deadReplacement = ragdoll;
+		GameObject stepper = Scenes.Obj("Stepper", null, 0, 0, -20);
+		stepper.AddComponent<AIPassiveNoC>();
 		Host.Run(6, 1 / 30f);
 		Assert.True(walker.transform.position.x > 7);
+		Assert.Equal(-2, stepper.transform.position.z, 1);
 		Host.Run(2, 1 / 30f);
 		Assert.True(walker.transform.position.x < 4);
 		Assert.True(walker.animation.IsPlaying("run"));
@@ -375,7 +378,8 @@ public class SceneryTests : World
 		BonusPopup popup = Scenes.Obj<BonusPopup>("Popup");
 		popup.text = "+10";
 		popup.guiStyle = new GUIStyle();
-		popup.guiTextureDependents = new GUITexture[] { Scenes.Obj<GUITexture>("Coin") };
+		GUITexture coin = Scenes.Obj<GUITexture>("Coin");
+		popup.guiTextureDependents = new GUITexture[] { coin };
 		BonusPopupController flier = Scenes.Obj<BonusPopupController>("Flier");
 		flier.guiCamera = camera;
 		flier.targetObject = Scenes.Obj("Target", null, 3, 6, 5);
@@ -401,9 +405,11 @@ public class SceneryTests : World
 		switcher.SetActiveCamera(2);
 		switcher.NextCamera();
 		QDebug.Log("a");
-		QDebug.Log("b", 1);
+		QDebug.Log("x", 1);
 		QDebug.Log("c", 7);
 		QDebug.Log("d");
+		QDebug.Log("b", 1);
+		QDebug.Log("e", 1);
 		Assert.Equal(56, camera.orthographicSize, 3);
 		Assert.True(switcher.cameras[0].activeSelf && !switcher.cameras[2].activeSelf);
 		Assert.False(always.activeSelf);
@@ -412,9 +418,11 @@ public class SceneryTests : World
 		Assert.True(new Vector3(3, -16, 0) == flier.transform.localPosition - flier.riseSpeed / 30);
 		Assert.NotEqual(new Vector3(0, 2, 0), camera.transform.localPosition);
 		Host.Frame(1 / 30f);
-		Assert.Equal(new string[] { "QDebug", "c", "d", "b" }, Host.GuiTexts.Where(t => t.Length == 1 || t == "QDebug" || t == "lost"));
+		Assert.Equal(new string[] { "QDebug", "c", "d", "b", "e" }, Host.GuiTexts.Where(t => t.Length == 1 || t == "QDebug" || t == "lost"));
 		Assert.Contains("IN ONCOMING LANE!", Host.GuiTexts);
 		Assert.Equal(2, Host.GuiTexts.Count(t => t == "+10"));
+		Assert.InRange(GUI.color.a, 0.01f, 0.1f);
+		Assert.Equal(coin.color.a, GUI.color.a);
 		Assert.True(new Vector3(3.5f, -0.5f, 0) == align.transform.localPosition);
 
 		Host.Run(0.5f - 1 / 15f, 1 / 30f);
@@ -434,6 +442,7 @@ public class SceneryTests : World
 		Host.Run(0.5f, 1 / 30f);
 		Assert.False(car.lightningBolt.activeSelf || flier.gameObject.activeSelf);
 		Assert.True(popup == null);
+		Assert.False(coin.gameObject.activeSelf);
 		Host.Run(1, 1 / 30f);
 		Assert.False(far.activeSelf);
 		Assert.True(GameObject.Find("Near").activeSelf);

@@ -11,8 +11,9 @@
 //                                              over level loads. Instantiate it to get a live copy.
 //   void Frame(float dt = 1/60f)               one frame: pending level load; wake objects made outside a frame
 //                                              (Awake, OnEnable); Time advances (deltaTime = dt * timeScale);
-//                                              Physics; Start for new behaviours; Update; coroutines; OnGUI;
-//                                              queued Destroys take effect; this frame's key presses expire.
+//                                              Physics; Start for new behaviours; Update; coroutines; queued
+//                                              Destroys take effect (before rendering, as the engine does);
+//                                              OnGUI, then Destroys it queued; this frame's key presses expire.
 //   void Run(float seconds, float dt = 1/60f)  frames until that much unscaled time has passed.
 //   void SetAcceleration(Vector3 a)            Input.acceleration.
 //   void SetMouse(Vector3 position, bool button0)  Input.mousePosition and button 0 held; GetMouseButtonDown/Up
@@ -129,14 +130,12 @@ namespace UnityEngine
 						Advance(c);
 				}
 				coroutines.RemoveAll(c => c.done);
+				DestroyDue();
 				GUI.BeginFrame();
 				foreach (MonoBehaviour b in Live<MonoBehaviour>())
 					if (b.started && IsLive(b))
 						Call(b, "OnGUI");
-				List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(d => d.Value <= Time.time);
-				destroyQueue.RemoveAll(d => d.Value <= Time.time);
-				foreach (KeyValuePair<Object, float> d in due)
-					DestroyNow(d.Key);
+				DestroyDue();
 				Input.keysDown.Clear();
 				Input.mouseLastFrame = Input.mouse;
 			}
@@ -144,6 +143,14 @@ namespace UnityEngine
 			{
 				immediate = was;
 			}
+		}
+
+		static void DestroyDue()
+		{
+			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(d => d.Value <= Time.time);
+			destroyQueue.RemoveAll(d => d.Value <= Time.time);
+			foreach (KeyValuePair<Object, float> d in due)
+				DestroyNow(d.Key);
 		}
 
 		public static void Reset()
