@@ -131,7 +131,7 @@ public class AIAggressive : MonoBehaviour {
 	}
 
 	private void RotateTowards ( Vector3 position ) {
-		SendMessage("SetSpeed", 0.0);
+		SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 		
 		var direction = position - transform.position;
 		direction.y = 0;
@@ -170,7 +170,7 @@ public class AIAggressive : MonoBehaviour {
 		direction.y = 0;
 		// Closer than 0.5 counts as arrived, which also avoids LookRotation on a near-zero vector.
 		if (direction.magnitude < 0.5) {
-			SendMessage("SetSpeed", 0.0);
+			SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 			return;	
 		}
 

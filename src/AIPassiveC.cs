@@ -71,7 +71,7 @@ public class AIPassiveC : MonoBehaviour {
 	}
 	
 	private void RotateTowards ( Vector3 position ) {
-		SendMessage("SetSpeed", 0.0);
+		SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 		
 		var direction = position - transform.position;
 		direction.y = 0;
@@ -121,7 +121,7 @@ public class AIPassiveC : MonoBehaviour {
 		var direction = position - transform.position;
 		direction.y = 0;
 		if (direction.magnitude < 0.5) {
-			SendMessage("SetSpeed", 0.0);
+			SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 			return;	
 		}
 		

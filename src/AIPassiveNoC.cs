@@ -69,7 +69,7 @@ public class AIPassiveNoC : MonoBehaviour {
 	}
 
 	private void RotateTowards ( Vector3 position ) {
-		SendMessage("SetSpeed", 0.0);
+		SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 		
 		var direction = position - transform.position;
 		direction.y = 0;
@@ -108,7 +108,7 @@ public class AIPassiveNoC : MonoBehaviour {
 		direction.y = 0;
 		// Closer than 0.5 counts as arrived and stops the walk animation.
 		if (direction.magnitude < 0.5) {
-			SendMessage("SetSpeed", 0.0);
+			SendMessage("SetSpeed", 0.0f, SendMessageOptions.RequireReceiver);
 			return;	
 		}
 

@@ -21,11 +21,15 @@ public class GUITextureButton : MonoBehaviour
 		else
 		{
 			
-			// Releasing elsewhere leaves depressed set until a later release over the texture.
+			// Releasing elsewhere disarms it without a click.
 			if(!ClickHandler.isClicking() &&  guiTexture.HitTest(ClickHandler.Position2()))
 			{
 				depressed = false;
 				Click();
+			}
+			else if(!ClickHandler.isClicking())
+			{
+				depressed = false;
 			}
 			
 		}

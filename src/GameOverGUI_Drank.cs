@@ -33,11 +33,11 @@ public class GameOverGUI_Drank : MonoBehaviour {
 		
 		//check for high score
 		int previousHighScore = PlayerPrefs.GetInt("PlayerHighScore");
-		if(score > previousHighScore)
+		if((int)score > previousHighScore)
 		{		
 			Debug.Log("Saving High Score: " + (int)score);		
 			
-			// Stored truncated to int. A float score of 99.7 against a best of 99 saves 99 again.
+			// Stored truncated to int, so 99.7 against a best of 99 is no new best.
 			PlayerPrefs.SetInt("PlayerHighScore", (int)score);	
 			
 			highScoreBadge.SetActive(true);
@@ -199,7 +199,8 @@ public class GameOverGUI_Drank : MonoBehaviour {
 	public void MainMenu_Pressed()
 	{
 		animation.Play("GameOverGUIDismiss");
-		// Scene 0 loads while the dismiss animation plays.
+		// Scene 0 loads while the dismiss animation plays, at full speed.
+		Time.timeScale = 1.0f;
 		Application.LoadLevelAsync(0);
 		
 	}

@@ -27,8 +27,7 @@ public class LeaderboardController : MonoBehaviour
 		TopTen
 	}
 	/// <summary>
-	/// Starts in MyScore; SetScoreMode reads this field, not its argument, so it only re-applies
-	/// the current mode.
+	/// Starts in MyScore; SetScoreMode stores the mode it is given and selects its button.
 	/// </summary>
 	ScoreMode scoreMode = ScoreMode.MyScore;
 	
@@ -122,6 +121,7 @@ public class LeaderboardController : MonoBehaviour
 	
 	void SetScoreMode(ScoreMode newMode)
 	{
+		scoreMode = newMode;
 		switch(scoreMode)
 		{
 		case ScoreMode.MyScore:

@@ -21,6 +21,6 @@ public class LeaderboardScoreItemController : MonoBehaviour
 		// The last character of the format string gives the number of decimals the stored integer
 		// carries. Example: format "F2" with score 1234 shows 12.34.
 		float myScore = score.score / Mathf.Pow(10, TBUtilities.IntFromString(mission.scoreFormat, mission.scoreFormat.Length - 1));
-		scoreText.text = myScore.ToString(mission.scoreFormat) + " " + mission.scoreUnit;
+		scoreText.Text = myScore.ToString(mission.scoreFormat) + " " + mission.scoreUnit;
 	}
 }

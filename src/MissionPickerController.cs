@@ -34,6 +34,9 @@ public class MissionPickerController : MonoBehaviour
 			if(mission == null)
 			{
 				Debug.LogWarning("MissionPickerController::FillList(): Mission Definition missing for missionObject: " + missionObject.name);
+				Destroy(newItem);
+				mission = previousMission;
+				continue;
 			}
 			missionItemController.SetMission(mission);
 			

@@ -16,7 +16,8 @@ public class MusicInfo
 }
 
 /// <summary>
-/// Loops the ordered playlist on real time, so tracks keep advancing while the game is paused.
+/// Plays the ordered playlist on real time, so tracks keep advancing while the game is paused; it
+/// starts over after the last track only when repeat is set.
 /// </summary>
 public class MusicPlayer : MonoBehaviour 
 {
@@ -128,7 +129,10 @@ public class MusicPlayer : MonoBehaviour
 			
 			songIndex++;
 			if(songIndex == orderedPlaylist.Count)
+			{
 				songIndex = 0;
+				isPlaying = repeat;
+			}
 		}
 	}
 	

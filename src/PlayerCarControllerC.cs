@@ -187,7 +187,7 @@ public class PlayerCarControllerC : MonoBehaviour
 
     public void StartBoost()
     {
-        if(canBoost)
+        if(canBoost && BoostCount >= 1 && !isBoosting)
         {
             StartCoroutine(StartBoostThread());
             gameController.ShowSmashCars();

@@ -43,6 +43,7 @@ public class PlayerGunHandler : MonoBehaviour
 	void TurnOffGun(){
 		
 		canShoot = false;
+		shooting = false;
 	}
 	
 	void  Update (){
@@ -62,6 +63,7 @@ public class PlayerGunHandler : MonoBehaviour
 				shooting = true;
 				break;
 			case TouchPhase.Ended:
+			case TouchPhase.Canceled:
 				shooting = false;
 				// Needs at least one entry in delegates, and delegates[0] must have an EndShot
 				// receiver.

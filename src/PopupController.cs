@@ -37,7 +37,7 @@ public class Popup1ButtonController : MonoBehaviour
 			Debug.Log("Opening popup!");
 		}
 		
-		// Counted before the camera lookup, so a failed open still counts as open.
+		// Counted before the camera lookup; a failed open takes it back.
 		openPopupCount++;
 		
 		if(!guiCamera)
@@ -50,6 +50,7 @@ public class Popup1ButtonController : MonoBehaviour
 			else
 			{
 				Debug.LogWarning("Cannot open popup, camera '" + guiCameraName + "' not found!");
+				openPopupCount--;
 				return;
 			}
 		}

@@ -17,6 +17,7 @@ public class SkyDemoGUI : MonoBehaviour {
 		if (skyPrefab == null) {
 			skyPrefab = t;
 		}
+		t = skyPrefab;
 		// Falls back to this object's own hierarchy when no prefab is assigned.
 		skyScript = skyPrefab.GetComponentInChildren(typeof(MobileSkySystem))as MobileSkySystem;
 	}

@@ -74,9 +74,13 @@ public class TrafficCar : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x, 5, transform.position.z);
 		rigidbody.AddForceAtPosition(Vector3.up * 250 + Vector3.forward * 150, transform.position, ForceMode.Impulse);
 		state = CarAction.dead;
+		StopAllCoroutines();
 	}
 	
 	public void ChangeLanes(int newLane, float newX) {
+		if(state != CarAction.cruising) {
+			return;
+		}
 		StartCoroutine(ChangeLaneThread(newLane, newX));
 	}
 	

@@ -78,15 +78,14 @@ public class PopupTests : World
 	}
 
 	[Fact]
-	public void PopupFindsItsCameraByNameAndCountsAnOpenWithoutOne()
+	public void PopupFindsItsCameraByNameAndDoesNotCountAnOpenWithoutOne()
 	{
 		Popup2ButtonController popup = Scenes.Popup<Popup2ButtonController>("Popup", null);
 		popup.guiCameraName = "GUICamera";
 		Host.Frame();
 		popup.Open("No camera");
-		Assert.Equal(1, Popup1ButtonController.openPopupCount);
+		Assert.Equal(0, Popup1ButtonController.openPopupCount);
 		Assert.Equal(Vector3.zero, popup.transform.position);
-		popup.Close();
 
 		Camera camera = Scenes.GuiCamera();
 		Host.Frame();

@@ -35,9 +35,22 @@ public class SceneryTests : World
 		ai.ragdoll.deadReplacement = ragdoll;
 		GameObject stepper = Scenes.Obj("Stepper", null, 0, 0, -20);
 		stepper.AddComponent<AIPassiveNoC>();
+		Scenes.Obj("Lone", null, 100, 0, 0).AddComponent<AutoWayPoint>();
+		GameObject[] idlers = { Scenes.Animated("IdlerC"), Scenes.Animated("IdlerNoC"), Scenes.Animated("IdlerAggressive") };
+		foreach (GameObject idler in idlers)
+		{
+			idler.transform.position = new Vector3(100, 0, 0);
+			idler.AddComponent<AIAnimation>();
+		}
+		idlers[0].AddComponent<CharacterController>();
+		idlers[0].AddComponent<AIPassiveC>();
+		idlers[1].AddComponent<AIPassiveNoC>();
+		idlers[2].AddComponent<CharacterController>();
+		idlers[2].AddComponent<AIAggressive>().target = idlers[2].transform;
 		Host.Run(6, 1 / 30f);
 		Assert.True(walker.transform.position.x > 7);
 		Assert.Equal(-2, stepper.transform.position.z, 1);
+		Assert.All(idlers, idler => Assert.True(idler.animation.IsPlaying("idle")));
 		Host.Run(2, 1 / 30f);
 		Assert.True(walker.transform.position.x < 4);
 		Assert.True(walker.animation.IsPlaying("run"));
@@ -329,6 +342,20 @@ public class SceneryTests : World
 		Assert.True(menu.loadingText.activeSelf);
 		Host.Frame(1 / 30f);
 		Assert.Equal("Menu", Host.LoadedLevelName);
+	}
+
+	[Fact]
+	public void PauseScreenMainMenuLoadsAtFullSpeed()
+	{
+		Host.AddLevel("Intro", () => { });
+		GameOverGUI_Drank gui = Scenes.Obj<Camera>("GUICamera").gameObject.AddComponent<GameOverGUI_Drank>();
+		gui.gameObject.AddComponent<Animation>();
+		gui.pausedTexture = gui.gameOverTexture = gui.playAgainButton = gui.postButton = gui.continueButton = gui.finalScoreObjects = gui.buyAlbumObjects = Scenes.Obj<Renderer>("Part").gameObject;
+		gui.SendMessage("ShowPaused");
+		gui.MainMenu_Pressed();
+		Host.Frame(1 / 30f);
+		Assert.Equal("Intro", Host.LoadedLevelName);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]

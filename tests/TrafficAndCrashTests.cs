@@ -155,12 +155,15 @@ public class TrafficAndCrashTests : World
 			Assert.NotEqual(car.lowLOD.activeSelf, car.highLOD.activeSelf);
 		}
 		TrafficCar far = z.Keys.First(c => c.lowLOD.activeSelf);
+		far.ChangeLanes(far.lane, far.transform.position.x);
 		far.BlowUp();
 		Host.Frame(1 / 30f);
 		Assert.Equal(CarAction.dead, far.state);
 		Assert.Equal(1, far.gameObject.layer);
 		Assert.True(far.highLOD.activeSelf);
 		Assert.Contains(GameObject.Find("-ExplosionPool").GetComponent<EditedObjectPool>().instances, e => e.activeSelf);
+		Host.Run(1f, 1 / 30f);
+		Assert.Equal(CarAction.dead, far.state);
 	}
 
 	[Fact]
@@ -184,6 +187,7 @@ public class TrafficAndCrashTests : World
 				traffic.ChangeToRandomLane(car);
 				Assert.Equal(lanes[i].direction, lanes[car.lane].direction);
 			}
+			Assert.Equal(i ^ 1, car.lane);
 		}
 		foreach (Lane lane in lanes)
 			lane.spawnWeight = lane.direction;

@@ -18,12 +18,6 @@ public class SpriteText : MonoBehaviour
 		set { content = value ?? ""; }
 	}
 
-	public string text
-	{
-		get { return Text; }
-		set { Text = value; }
-	}
-
 	public void SetCharacterSize(float size)
 	{
 		characterSize = size;

@@ -385,21 +385,22 @@ namespace UnityEngine
 		}
 
 		// A method with one parameter when a value is given (numbers converted to its type), else one without;
-		// either kind when only that one exists. False when the script has no such method.
+		// one without also takes a value. False when the script has no such method, or when it only has one
+		// that needs a value and none is given.
 		static bool TryInvoke(MonoBehaviour target, string name, object value, out object result)
 		{
 			MethodInfo none = Method(target.GetType(), name, 0), one = Method(target.GetType(), name, 1);
-			MethodInfo m = value != null ? one ?? none : none ?? one;
+			MethodInfo m = value != null ? one ?? none : none;
 			result = null;
+			if (value == null && none == null && one != null)
+				Debug.LogError("Failed to call function " + name + " of class " + target.GetType().Name + ": no value given, but it takes one");
 			if (m == null)
 				return false;
 			object[] args = null;
 			if (m == one)
 			{
 				Type p = one.GetParameters()[0].ParameterType;
-				object arg = value == null ? (p.IsValueType ? Activator.CreateInstance(p) : null)
-					: p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p);
-				args = new[] { arg };
+				args = new[] { p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p) };
 			}
 			result = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 			return true;

@@ -23,5 +23,12 @@ namespace UnityEngine
 				if (c.owner == this && c.name == methodName)
 					c.done = true;
 		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Host.coroutines)
+				if (c.owner == this)
+					c.done = true;
+		}
 	}
 }
